@@ -192,6 +192,12 @@ namespace DCS_Cleaner
 				foreach (string path in paths) {
 				
 					DirectoryInfo d = new DirectoryInfo(path);
+					
+					// Only the first folder must exist: Multiplayer is missing for a user who never
+					// played online.
+					if (path != paths[0] && !d.Exists) {
+						continue;
+					}
 								
 					// Patterns are separated by ';' and each one is searched on its own.
 					string[] extTab = extensions.Split(';');
@@ -765,6 +771,10 @@ namespace DCS_Cleaner
 				foreach (string path in paths) {
 				
 					DirectoryInfo d = new DirectoryInfo(path);
+					
+					if (path != paths[0] && !d.Exists) {
+						continue;
+					}
 				
 					string[] extTab = extensions.Split(';');
 					
@@ -782,6 +792,7 @@ namespace DCS_Cleaner
 							
 							
 							file.Delete();
+							progressBar.Increment(1);
 							
 						}
 						
@@ -792,9 +803,8 @@ namespace DCS_Cleaner
 			}
 			catch (Exception) {
 				
-				// Files deleted before a failure stay deleted, and the finally block still hides
-				// the progress bar.
-				throw new InvalidOperationException("");
+				// Deletion stops at a file that can't be deleted: files deleted before it stay
+				// deleted, and the caller's rescan shows what is left.
 				
 			}
 			finally {

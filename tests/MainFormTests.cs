@@ -98,7 +98,7 @@ namespace DCS_Cleaner.Tests
 		}
 
 		[Fact]
-		public void TrackDeleteRemovesBothFoldersAndKeepsOtherFiles()
+		public void TrackDeleteRemovesBothFoldersKeepsOtherFilesAndNeedsNoMultiplayer()
 		{
 			string single = Write(tracks, "a.trk", 10);
 			string multi = Write(multiplayer, "b.trk", 10);
@@ -114,10 +114,18 @@ namespace DCS_Cleaner.Tests
 				Assert.Equal("(0 files/0 o)", Text(form, "trackFilesLabel"));
 				Assert.False(form.Controls["trackButton"].Enabled);
 			}
+
+			Directory.Delete(multiplayer);
+			single = Write(tracks, "a.trk", 10);
+			using (var form = Open()) {
+				Assert.Equal("(1 files/10 o)", Text(form, "trackFilesLabel"));
+				Click(form, "trackButton");
+				Assert.False(File.Exists(single));
+			}
 		}
 
 		[Fact]
-		public void DumpDeleteRemovesCrashFiles()
+		public void DumpDeleteRemovesCrashFilesAndSurvivesAFailure()
 		{
 			string crash = Write(logs, "a.crash", 10);
 
@@ -127,6 +135,13 @@ namespace DCS_Cleaner.Tests
 
 				Assert.False(File.Exists(crash));
 				Assert.Equal("(0 files/0 o)", Text(form, "dumpFilesLabel"));
+			}
+
+			Write(logs, "b.crash", 10);
+			using (var form = Open()) {
+				Directory.Delete(logs, true);
+				Click(form, "dumpButton");
+				Assert.Equal("not found", Text(form, "dumpTextBox"));
 			}
 		}
 
