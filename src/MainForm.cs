@@ -60,7 +60,7 @@ namespace DCS_Cleaner
 		private System.Windows.Forms.Button trackButton;
 		private System.Windows.Forms.Label trackLabel;
 		
-		static Guid FolderDownloads = new Guid("4C5C32FF-BB9D-43b0-B5B4-2D72E54EAAA4");
+		static Guid FolderSavedGames = new Guid("4C5C32FF-BB9D-43b0-B5B4-2D72E54EAAA4");
 		
     	[DllImport("shell32.dll", CharSet=CharSet.Auto)]
     	static extern int SHGetKnownFolderPath(ref Guid id, int flags, IntPtr token, out IntPtr path);
@@ -72,7 +72,7 @@ namespace DCS_Cleaner
         	string path = null;
 			if (System.Environment.OSVersion.Version.Major >= 6) { // Vista or newer
 				IntPtr ptr;
-				int hr = SHGetKnownFolderPath(ref FolderDownloads, 0, IntPtr.Zero, out ptr);
+				int hr = SHGetKnownFolderPath(ref FolderSavedGames, 0, IntPtr.Zero, out ptr);
 				if (hr == 0) {
 					path = Marshal.PtrToStringUni(ptr);
 					// The shell allocates this string with the COM task allocator, so it must be
