@@ -527,7 +527,7 @@ namespace DCS_Cleaner
             this.screenTrackBar.SmallChange = 0;
             this.screenTrackBar.TabIndex = 16;
             this.screenTrackBar.TickStyle = System.Windows.Forms.TickStyle.Both;
-            this.screenTrackBar.Scroll += new System.EventHandler(this.TrackBar1Scroll);
+            this.screenTrackBar.Scroll += new System.EventHandler(this.ScreenTrackBarScroll);
             // 
             // acmiLabel
             // 
@@ -814,7 +814,7 @@ namespace DCS_Cleaner
 
 		}
 		
-		void TrackBar1Scroll(object sender, EventArgs e)
+		void ScreenTrackBarScroll(object sender, EventArgs e)
 		{
 			screenStart = screenTrackBar.Value;
 			
